@@ -78,15 +78,14 @@ namespace Take3Models
             serialBLOB.MELLENIASerialLoad(ref tmpCount, unmanagedBuffer, size, ref pos);
             for (int i = 0; i < tmpCount; i++)
             {
-                // Indexing by i assumes the list was empty before loading.
                 this.blankWells.Add(new Well());
-                ((COMSerialize)this.blankWells[i]).InitializeObjectFromBlob(unmanagedBuffer, size, ref pos);
+                ((COMSerialize)this.blankWells.Last()).InitializeObjectFromBlob(unmanagedBuffer, size, ref pos);
             }
             serialBLOB.MELLENIASerialLoad(ref tmpCount, unmanagedBuffer, size, ref pos);
             for (int i = 0; i < tmpCount; i++)
             {
                 this.sampleWells.Add(new Well());
-                ((COMSerialize)this.sampleWells[i]).InitializeObjectFromBlob(unmanagedBuffer, size, ref pos);
+                ((COMSerialize)this.sampleWells.Last()).InitializeObjectFromBlob(unmanagedBuffer, size, ref pos);
             }
             return Consts.MELLENIA_OK;
         }

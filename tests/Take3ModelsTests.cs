@@ -82,6 +82,18 @@ namespace Take3Models.Tests
 		}
 
 		[Fact]
+		public void PlateLayoutThatHoldsWellsKeepsThemBeforeTheLoadedOnes()
+		{
+			Take3PlateLayout saved = new Take3PlateLayout(new List<Well> { NewWell(2, 2) }, new List<Well> { NewWell(3, 3) });
+			Take3PlateLayout loaded = new Take3PlateLayout(new List<Well> { NewWell(5, 5) }, new List<Well> { NewWell(6, 6) });
+
+			RoundTrip(saved, loaded);
+
+			Assert.Equal(new[] { "6:6", "3:3" }, Positions(loaded.BlankWells));
+			Assert.Equal(new[] { "5:5", "2:2" }, Positions(loaded.SampleWells));
+		}
+
+		[Fact]
 		public void ValueThatDoesNotFitIsNeitherWrittenNorRead()
 		{
 			COMSerialize serialBLOB = new COMSerialize();

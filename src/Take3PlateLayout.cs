@@ -57,11 +57,11 @@ namespace Take3Models
             // loading reads them in the same order.
             serialBLOB.MELLENIASerialSave(this.blankWells.Count, ref unmanagedBuffer, size, ref pos, calcSizeOnly);
             foreach (Well thisWell in this.blankWells)
-                ((COMSerialize)thisWell).AppendBlobFromObject(ref unmanagedBuffer, size, ref pos, calcSizeOnly);
+                thisWell.AppendBlobFromObject(ref unmanagedBuffer, size, ref pos, calcSizeOnly);
 
             serialBLOB.MELLENIASerialSave(this.sampleWells.Count, ref unmanagedBuffer, size, ref pos, calcSizeOnly);
             foreach (Well thisWell in this.sampleWells)
-                ((COMSerialize)thisWell).AppendBlobFromObject(ref unmanagedBuffer, size, ref pos, calcSizeOnly);
+                thisWell.AppendBlobFromObject(ref unmanagedBuffer, size, ref pos, calcSizeOnly);
 			
             return Consts.MELLENIA_OK;
         }
@@ -79,13 +79,13 @@ namespace Take3Models
             for (int i = 0; i < tmpCount; i++)
             {
                 this.blankWells.Add(new Well());
-                ((COMSerialize)this.blankWells.Last()).InitializeObjectFromBlob(unmanagedBuffer, size, ref pos);
+                this.blankWells.Last().InitializeObjectFromBlob(unmanagedBuffer, size, ref pos);
             }
             serialBLOB.MELLENIASerialLoad(ref tmpCount, unmanagedBuffer, size, ref pos);
             for (int i = 0; i < tmpCount; i++)
             {
                 this.sampleWells.Add(new Well());
-                ((COMSerialize)this.sampleWells.Last()).InitializeObjectFromBlob(unmanagedBuffer, size, ref pos);
+                this.sampleWells.Last().InitializeObjectFromBlob(unmanagedBuffer, size, ref pos);
             }
             return Consts.MELLENIA_OK;
         }
